@@ -1,0 +1,50 @@
+using UnityEngine;
+
+/// <summary>
+/// Only the Flurry Android provider is created here.
+/// </summary>
+public class Analytics 
+{
+	private static Analytics _instance = null;
+	private static AnalyticsProvider analyticsProvider = null;
+
+	public static Analytics instance
+	{
+		get
+		{
+			// The getter never stores what it builds, so every read while _instance is null
+			// constructs a new object and replaces the static provider.
+			return _instance == null ? new Analytics() : _instance;
+		}
+	}
+
+	public Analytics()
+	{
+		analyticsProvider = new FlurryAnalyticsAndroid();
+	}
+
+	public void Start()
+	{
+		if(analyticsProvider != null)
+		{
+			analyticsProvider.StartSession("YOUR_FLURRY_API_KEY");
+		}
+	}
+
+	public void LogEvent(string _event)
+	{
+		if(analyticsProvider != null)
+		{
+			analyticsProvider.LogEvent(_event);
+		}
+	}
+
+	public void LogEventWithParam(string _event, string[] _values)
+	{
+		if(analyticsProvider != null)
+		{
+			analyticsProvider.LogEventWithParams(_event, _values);
+		}
+	}
+
+};
