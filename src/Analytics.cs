@@ -39,7 +39,7 @@ public class Analytics
 		}
 	}
 
-	public void LogEventWithParam(string _event, string[] _values)
+	public void LogEventWithParam(string _event, params string[] _values)
 	{
 		if(analyticsProvider != null)
 		{

@@ -94,9 +94,9 @@ public class BirdController : MonoBehaviour {
                 rigidbody2D.AddForce(new Vector2(Random.Range(-2.2f, -4f), 0), ForceMode2D.Impulse);
             }
 
-            // The int Range upper bound is exclusive, so +1 lets BirdDead3 be chosen; the three
+            // The int Range upper bound is exclusive, so +1 lets HitBird3 be chosen; the three
             // sound ids must be consecutive.
-            SoundId randomSound = (SoundId)UnityEngine.Random.Range((int)SoundId.BirdDead1, (int)SoundId.BirdDead3 + 1);
+            SoundId randomSound = (SoundId)UnityEngine.Random.Range((int)SoundId.HitBird1, (int)SoundId.HitBird3 + 1);
             AudioManager.instance.PlaySfx(randomSound, 1f, 1f);
             DebugLog.Log("PlayDead");
         }

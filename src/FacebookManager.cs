@@ -414,8 +414,9 @@ public class FacebookManager {
 	public UnityEngine.Texture2D GetUserPhotoTexture (string _userId)
 	{
 		byte[] bytes = File.ReadAllBytes(userPhotoPath(_userId));
-		
-		return null;
+		Texture2D texture = new Texture2D(2, 2);
+		texture.LoadImage(bytes);
+		return texture;
 	}
 	
 	#endregion

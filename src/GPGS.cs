@@ -51,12 +51,12 @@ public class GPGS : GameCommunityProvider {
                 if (success)
                 {
                     // Success or failure is stored, so a failed sign-in stops later auto sign-in.
-                    PlayerPrefsX.SetInt(_userAuthenticatedKey, 1);
+                    CloudPlayerPrefs.SetInt(_userAuthenticatedKey, 1);
                     GameCommunityManager.instance.PlayerSignedInSuccess();
                 }
                 else
                 {
-                    PlayerPrefsX.SetInt(_userAuthenticatedKey, 0);
+                    CloudPlayerPrefs.SetInt(_userAuthenticatedKey, 0);
                     GameCommunityManager.instance.PlayerSignedInFailed();
                 }
             };
@@ -66,7 +66,7 @@ public class GPGS : GameCommunityProvider {
 
 	public override void SignOut()
 	{
-		PlayerPrefsX.SetInt(_userAuthenticatedKey, 0);
+		CloudPlayerPrefs.SetInt(_userAuthenticatedKey, 0);
 		((PlayGamesPlatform)Social.Active).SignOut();
 		GameCommunityManager.instance.PlayerSignedOut();
 	}

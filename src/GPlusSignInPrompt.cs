@@ -14,7 +14,7 @@ public class GPlusSignInPrompt : MonoBehaviour
 			
 			// Shown once, on first load, only when Play services are available and the device is
 			// not running ART.
-			if(!PlayerPrefsX.HasKey(_firstTimeLoadKey) && _serviceAvailable && !_isRunningArt)
+			if(!CloudPlayerPrefs.HasKey(_firstTimeLoadKey) && _serviceAvailable && !_isRunningArt)
 			{
 				GameScene.instance.PauseGame();
 				GameCommunityManager.instance.OnSignedInSuccess 	+= SignInGooglePlusSuccess;
@@ -56,7 +56,7 @@ public class GPlusSignInPrompt : MonoBehaviour
 		DebugLog.Log("ExitGooglePlusDialog "+_param);
 		// Any answer marks the prompt as seen. On "YES", the game resumes from the sign-in
 		// handlers.
-		PlayerPrefsX.SetInt(_firstTimeLoadKey, 1);
+		CloudPlayerPrefs.SetInt(_firstTimeLoadKey, 1);
        	if(_param.Equals("YES"))
        	{   _signInFromConfirmation = true;
 			GameCommunityManager.instance.SignIn();

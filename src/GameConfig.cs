@@ -117,8 +117,8 @@ public class GameConfig : MonoBehaviour
 
 
 	/// <summary>
-	/// On error only the message is logged and _gameConfigJSON stays null. On success the parsed
-	/// text is the inline sample, not the response body.
+	/// On error only the message is logged and _gameConfigJSON stays null. On success the response
+	/// body is parsed.
 	/// </summary>
 	IEnumerator FetchConfig()
 	{
@@ -131,9 +131,8 @@ public class GameConfig : MonoBehaviour
 		}
 		else
 		{
-            string sample = @"{""display"": ""HTML Tutorial"",""url"": ""http://www.w3schools.com/html/default.asp""}";
             // The cast throws InvalidCastException if the parsed root is not a JSON object.
-            _gameConfigJSON = (JSONClass)JSONNode.Parse(sample);
+            _gameConfigJSON = (JSONClass)JSONNode.Parse(request.text);
             DebugLog.Log("WWW " +_gameConfigJSON.ToString());
             string title = _gameConfigJSON["display"];
             DebugLog.Log("g " + title);

@@ -41,38 +41,38 @@ public class Settings {
 
     public void Save()
     {
-        PlayerPrefsX.SetBool(encryptKeys[SOUND_KEY], soundOn);
-        PlayerPrefsX.SetBool(encryptKeys[MUSIC_KEY], musicOn);
+        CloudPlayerPrefs.SetBool(encryptKeys[SOUND_KEY], soundOn);
+        CloudPlayerPrefs.SetBool(encryptKeys[MUSIC_KEY], musicOn);
         // The language is stored as the Base64 of its enum literal, and Load reverses this.
-        PlayerPrefsX.SetString(encryptKeys[LANGUAGE_KEY],EncryptString.Encrypt(EnumHelper.GetLiteral<Language>(currentLanguage)));
-        PlayerPrefsX.SetBool(encryptKeys[REVIVE_KEY], reviveOn);
+        CloudPlayerPrefs.SetString(encryptKeys[LANGUAGE_KEY],EncryptString.Encrypt(EnumHelper.GetLiteral<Language>(currentLanguage)));
+        CloudPlayerPrefs.SetBool(encryptKeys[REVIVE_KEY], reviveOn);
     }
 
     public void Load()
     {
         // Each value is read only if its key exists, so a missing entry keeps the default from
         // Reset.
-        if(PlayerPrefsX.HasKey(encryptKeys[SOUND_KEY]))
+        if(CloudPlayerPrefs.HasKey(encryptKeys[SOUND_KEY]))
         {
-            soundOn = PlayerPrefsX.GetBool(encryptKeys[SOUND_KEY],true);
+            soundOn = CloudPlayerPrefs.GetBool(encryptKeys[SOUND_KEY],true);
         }
 
-        if(PlayerPrefsX.HasKey(encryptKeys[MUSIC_KEY]))
+        if(CloudPlayerPrefs.HasKey(encryptKeys[MUSIC_KEY]))
         {
-            musicOn = PlayerPrefsX.GetBool(encryptKeys[MUSIC_KEY],true);
+            musicOn = CloudPlayerPrefs.GetBool(encryptKeys[MUSIC_KEY],true);
         }
 
-        if(PlayerPrefsX.HasKey(encryptKeys[LANGUAGE_KEY]))
+        if(CloudPlayerPrefs.HasKey(encryptKeys[LANGUAGE_KEY]))
         {
             // Decrypt falls back to the raw stored string if it isn't Base64.
-            string languageStr = EncryptString.Decrypt(PlayerPrefsX.GetString(encryptKeys[LANGUAGE_KEY]));
+            string languageStr = EncryptString.Decrypt(CloudPlayerPrefs.GetString(encryptKeys[LANGUAGE_KEY]));
             DebugLog.Log("language " +languageStr);
             currentLanguage = EnumHelper.ParseEnum<Language>(languageStr);
         }
 
-        if (PlayerPrefsX.HasKey(encryptKeys[REVIVE_KEY]))
+        if (CloudPlayerPrefs.HasKey(encryptKeys[REVIVE_KEY]))
         {
-            reviveOn = PlayerPrefsX.GetBool(encryptKeys[REVIVE_KEY], true);
+            reviveOn = CloudPlayerPrefs.GetBool(encryptKeys[REVIVE_KEY], true);
         }
 
     }
