@@ -199,6 +199,7 @@ namespace Example
                 Palette(new Color32(250, 180, 120, 255), new Color32(90, 60, 120, 255), new Color32(110, 70, 140, 255), new Color32(140, 90, 160, 255)),
                 Palette(new Color32(40, 40, 90, 255), new Color32(10, 20, 60, 255), new Color32(20, 30, 80, 255), new Color32(30, 50, 100, 255)),
                 Palette(new Color32(60, 80, 60, 255), new Color32(40, 60, 30, 255), new Color32(50, 80, 40, 255), new Color32(70, 100, 50, 255)) };
+            camera.backgroundColor = game.seaAndSkyPalette[0].sky;
             game.seaGameObject = seaTextures;
             game.fingerTap = fingerTap;
 

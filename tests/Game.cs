@@ -33,7 +33,7 @@ namespace Tests
 
         public Type Type(string name)
         {
-            return Assemblies.Select(a => a.GetType(name)).First(t => t != null);
+            return GameAssemblies.Select(a => LoadFromAssemblyName(new AssemblyName(a)).GetType(name)).First(t => t != null);
         }
 
         /// <summary>
@@ -70,18 +70,45 @@ namespace Tests
             Console.SetOut(output);
             try
             {
-                Static("Example.Program", "Run", args.Concat(new[] { "--data", data }).ToArray(), new StringReader(commands));
+                Static("Example.Program", "Run", args.Concat(new[] { "--data", data }).ToArray(), new Commands(commands, this));
             }
             finally
             {
                 Console.SetOut(console);
             }
+            Assert.Empty((System.Collections.IEnumerable)Static("UnityEngine.PlayerLoop", "exceptions"));
             return output.ToString();
         }
 
         /// <summary>
-        /// Plays a first launch through to the main menu: the sign-in prompt declined, the rate
-        /// question answered later.
+        /// What a line "step" in Play's commands does: the test's own look at, or change to, the
+        /// running game between two commands.
+        /// </summary>
+        public Action step;
+
+        /// <summary>
+        /// Play's commands, read a line at a time as the game plays them; a line "step" calls step.
+        /// </summary>
+        sealed class Commands : StringReader
+        {
+            readonly Game game;
+
+            public Commands(string commands, Game game) : base(commands)
+            {
+                this.game = game;
+            }
+
+            public override string ReadLine()
+            {
+                string line = base.ReadLine();
+                for (; line == "step"; line = base.ReadLine()) game.step();
+                return line;
+            }
+        }
+
+        /// <summary>
+        /// Plays a first launch through to the main menu: the rate question answered no (on top),
+        /// then the sign-in prompt declined.
         /// </summary>
         public const string ToMenu = "wait 2\nanswer NO\nanswer NO\nwait 2\n";
     }

@@ -32,19 +32,22 @@ namespace com.prilatra.game
             }
         }
 
+        /// <summary>
+        /// A cached ad is ready; an offer wall opens on demand, with no caching.
+        /// </summary>
         public static bool canShowAd(int provider, int adType)
         {
-            return _cached.Contains(Param(provider, adType));
+            return _cached.Contains(Param(provider, adType)) || ((AdType)adType == AdType.Ad_OfferWall && _providers.Contains(provider));
         }
 
         /// <summary>
-        /// Shows a cached ad. A banner stays up until hidden; any other ad is watched and closed, which
+        /// Shows a ready ad. A banner stays up until hidden; any other ad is watched and closed, which
         /// uses it up, and a video then rewards the player.
         /// </summary>
         public static void showAd(int provider, int adType)
         {
             string param = Param(provider, adType);
-            if (!_cached.Contains(param))
+            if (!canShowAd(provider, adType))
             {
                 return;
             }

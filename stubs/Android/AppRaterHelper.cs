@@ -17,10 +17,14 @@ namespace com.prilatra.game
             launchesUntilPrompt = launches;
         }
 
+        /// <summary>
+        /// The rate prompt; rating opens the store page.
+        /// </summary>
         public static void show(string title, string message, string cancel, string yes, string later, string gameObject, string method)
         {
             Dialogs.Show(title, message, new string[] { yes, later, cancel },
-                new string[] { "rateIt", "rateItLater", "rateItNever" }, gameObject, method);
+                new string[] { "rateIt", "rateItLater", "rateItNever" }, gameObject, method,
+                reply => { if (reply == "rateIt") rateAppNow(); });
         }
 
         public static void showQuestion(string title, string message, string cancel, string yes, string gameObject, string method)

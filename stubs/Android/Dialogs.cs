@@ -13,15 +13,17 @@ namespace com.prilatra.game
             public string[] replies;
             public string objectName;
             public string method;
+            public Action<string> answered;
         }
 
         static List<Dialog> _open = new List<Dialog>();
 
         /// <summary>
         /// Prints the dialog and puts it on top. labels are its buttons; replies[i] is what button i sends
-        /// to objectName.method, or null when that button only closes the dialog.
+        /// to objectName.method, or null when that button only closes the dialog; answered, if given, is
+        /// what the Java side itself does with the reply.
         /// </summary>
-        public static void Show(string title, string message, string[] labels, string[] replies, string objectName, string method)
+        public static void Show(string title, string message, string[] labels, string[] replies, string objectName, string method, Action<string> answered = null)
         {
             Dialog dialog = new Dialog();
             dialog.labels = new string[labels.Length];
@@ -32,6 +34,7 @@ namespace com.prilatra.game
             dialog.replies = replies;
             dialog.objectName = objectName;
             dialog.method = method;
+            dialog.answered = answered;
             _open.Add(dialog);
 
             string text = string.IsNullOrEmpty(title) ? message : title + ": " + message;
@@ -56,6 +59,10 @@ namespace com.prilatra.game
                 if (Matches(reply, dialog.labels[i]) || Matches(reply, dialog.replies[i]))
                 {
                     _open.RemoveAt(_open.Count - 1);
+                    if (dialog.answered != null)
+                    {
+                        dialog.answered(dialog.replies[i]);
+                    }
                     if (dialog.replies[i] != null && !string.IsNullOrEmpty(dialog.objectName))
                     {
                         PlayerLoop.SendMessage(dialog.objectName, dialog.method, dialog.replies[i]);
