@@ -154,7 +154,9 @@ namespace UnityEngine
         public WWW(string url)
         {
             this.url = url;
-            Task.Run(() => Fetch());
+            // A local file is read at once, so a run's frames don't outpace it; the network is waited for.
+            if (url.StartsWith("file:", StringComparison.OrdinalIgnoreCase)) Fetch();
+            else Task.Run(() => Fetch());
         }
 
         void Fetch()
