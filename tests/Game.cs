@@ -111,5 +111,29 @@ namespace Tests
         /// then the sign-in prompt declined.
         /// </summary>
         public const string ToMenu = "wait 2\nanswer NO\nanswer NO\nwait 2\n";
+
+        /// <summary>
+        /// What each show command printed, in order, from its state line on.
+        /// </summary>
+        public static string[] Shows(string output)
+        {
+            return output.Split("state: ").Skip(1).ToArray();
+        }
+
+        /// <summary>
+        /// A later launch through to the main menu: only the rate question, answered no.
+        /// </summary>
+        public const string LaterToMenu = "wait 2\nanswer NO\nwait 2\n";
+
+        /// <summary>
+        /// A device whose player holds the given feathers, for a later launch.
+        /// </summary>
+        public static Game WithFeathers(uint feathers)
+        {
+            Game first = new Game();
+            first.Play(ToMenu);
+            first.Profile("IncreaseFeathersBalance", feathers);
+            return new Game(first.data);
+        }
     }
 }

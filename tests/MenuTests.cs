@@ -10,30 +10,6 @@ namespace Tests
     public class MenuTests
     {
         /// <summary>
-        /// A later launch asks only the rate question before the main menu.
-        /// </summary>
-        const string Later = "wait 2\nanswer No\nwait 1\n";
-
-        /// <summary>
-        /// A device whose profile holds the given feathers, for a later launch.
-        /// </summary>
-        static Game WithFeathers(uint feathers)
-        {
-            Game first = new Game();
-            first.Play(Game.ToMenu, "--seed", "3");
-            first.Profile("IncreaseFeathersBalance", feathers);
-            return new Game(first.data);
-        }
-
-        /// <summary>
-        /// What each `show` printed, in order.
-        /// </summary>
-        static string[] Shows(string output)
-        {
-            return output.Split("state: ").Skip(1).ToArray();
-        }
-
-        /// <summary>
         /// The sprite of the game over screen's leaderboard button, the one the sign-in events refresh.
         /// </summary>
         static string LeaderboardSprite(Game game)
@@ -49,8 +25,8 @@ namespace Tests
         [Fact]
         public void CatSelectBrowsesWrappingBuysWithFeathersGoesToTheShopWhenShortUnlocksTheZombieCatByAPostAndBackKeepsTheChosenCat()
         {
-            Game game = WithFeathers(40);
-            string output = game.Play(Later + "press MainMenuScreen CatSelect\nwait 1\n" +
+            Game game = Game.WithFeathers(40);
+            string output = game.Play(Game.LaterToMenu + "press MainMenuScreen CatSelect\nwait 1\n" +
                 "press CatSelectScreen LeftButtonPressed\nshow\n" +
                 "press CatSelectScreen RightButtonPressed\npress CatSelectScreen RightButtonPressed\nshow\n" +
                 "press CatSelectScreen UnlockCat\nshow\n" +
@@ -58,7 +34,7 @@ namespace Tests
                 "back\nwait 1\nback\nwait 1\nshow\n" +
                 "press MainMenuScreen CatSelect\nwait 1\npress CatSelectScreen LeftButtonPressed\npress CatSelectScreen LeftButtonPressed\n" +
                 "press CatSelectScreen PostToFacebook\nwait 1\nshow", "--seed", "3");
-            string[] shows = Shows(output);
+            string[] shows = Game.Shows(output);
 
             Assert.Contains("text CatSelectScreen/CatName: Zombie Cat", shows[0]);
             Assert.Contains("text CatSelectScreen/CatName: Ginger\ntext CatSelectScreen/CatPrice: 30", shows[1]);
@@ -76,14 +52,14 @@ namespace Tests
         [Fact]
         public void ItemsBuyingAHatEquipsItPressingItAgainUnequipsItAndShortOfFeathersGoesToTheShop()
         {
-            Game game = WithFeathers(40);
-            string output = game.Play(Later + "press MainMenuScreen CatSelect\nwait 1\npress CatSelectScreen PressedItemsButton\nwait 1\n" +
+            Game game = Game.WithFeathers(40);
+            string output = game.Play(Game.LaterToMenu + "press MainMenuScreen CatSelect\nwait 1\npress CatSelectScreen PressedItemsButton\nwait 1\n" +
                 "press ItemsScreen PressedBuyButton Hat1\nshow\n" +
                 "press ItemsScreen PressedEquipHatButton Hat1\nshow\n" +
                 "press ItemsScreen PressedGlassesButton\nshow\n" +
                 "press ItemsScreen PressedBuyButton Glasses2\nwait 1\nshow\n" +
                 "back\nwait 1\nback\nwait 1\nshow", "--seed", "3");
-            string[] shows = Shows(output);
+            string[] shows = Game.Shows(output);
 
             Assert.Contains("text ItemsScreen/TotalFeathers: 15", shows[0]);
             Assert.Contains("button Hat1/Equip [button_on]", shows[0]);
@@ -105,7 +81,7 @@ namespace Tests
                 "press ShopScreen PressedBuyButton IAP1\nwait 1\nshow\n" +
                 "press ShopScreen PressedBuyButton Free_VideoAds\nwait 1\nshow\n" +
                 "press ShopScreen PressedBuyButton Free_Offer\nwait 1\nback\nwait 1\nshow", "--seed", "3");
-            string[] shows = Shows(output);
+            string[] shows = Game.Shows(output);
 
             Assert.Contains("[store] purchase feathers_pack_1: failed", output);
             Assert.Contains("text ShopScreen/TotalFeathers: 0", shows[0]);
@@ -136,8 +112,8 @@ namespace Tests
             string output = game.Play(Game.ToMenu + "press MainMenuScreen PressedPausedButton\nwait 1\n" +
                 "press SettingsScreen ToggleMusic\npress SettingsScreen ToggleSound\npress SettingsScreen ToggleRevive\nshow\n" +
                 "back\nwait 1\nshow", "--seed", "3");
-            string restart = new Game(game.data).Play(Later + "press MainMenuScreen PressedPausedButton\nwait 1\nshow", "--seed", "3");
-            string[] shows = Shows(output);
+            string restart = new Game(game.data).Play(Game.LaterToMenu + "press MainMenuScreen PressedPausedButton\nwait 1\nshow", "--seed", "3");
+            string[] shows = Game.Shows(output);
 
             Assert.Contains("Settings\nmusic: off;", shows[0]);
             Assert.Contains("button SettingsScreen/Music [button_off]", shows[0]);

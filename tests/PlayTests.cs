@@ -8,40 +8,16 @@ namespace Tests
 {
     public class PlayTests
     {
-        /// <summary>
-        /// A later launch through to the main menu: only the rate question, answered no.
-        /// </summary>
-        const string LaterToMenu = "wait 2\nanswer NO\nwait 2\n";
-
-        /// <summary>
-        /// What each show command printed, in order, from its state line on.
-        /// </summary>
-        static string[] Shows(string output)
-        {
-            return output.Split("state: ").Skip(1).ToArray();
-        }
-
         static int Distance(string show)
         {
             return int.Parse(Regex.Match(show, @"text GameUI/Distance: (\d+)").Groups[1].Value);
-        }
-
-        /// <summary>
-        /// A second launch of a device whose player holds the given feathers.
-        /// </summary>
-        static Game WithFeathers(uint feathers)
-        {
-            Game first = new Game();
-            first.Play(Game.ToMenu);
-            first.Profile("IncreaseFeathersBalance", feathers);
-            return new Game(first.data);
         }
 
         [Fact]
         public void APlayedRunClimbsJumpsOnTapCollectsFeathersFromBirdsAndEndsOnABranch()
         {
             string output = new Game().Play(Game.ToMenu + "press MainMenuScreen Play\nshow\nwait 1\nshow\ntap\nwait 0.5\nshow\nwait 10\nshow", "--seed", "6");
-            string[] shows = Shows(output);
+            string[] shows = Game.Shows(output);
 
             Assert.StartsWith("MainMenu_ToInGame", shows[0]);
             Assert.StartsWith("InGame\nmusic: InGameTheme", shows[1]);
@@ -61,9 +37,9 @@ namespace Tests
         [Fact]
         public void RevivingTakesTenFeathersAndTheCatClimbsOnFromWhereItDied()
         {
-            Game game = WithFeathers(50);
-            string output = game.Play(LaterToMenu + "press MainMenuScreen Play\nwait 1\ntap\nwait 6\nshow\npress ReviveScreen PressedYes\nwait 3\nshow\nwait 15\nshow", "--seed", "6");
-            string[] shows = Shows(output);
+            Game game = Game.WithFeathers(50);
+            string output = game.Play(Game.LaterToMenu + "press MainMenuScreen Play\nwait 1\ntap\nwait 6\nshow\npress ReviveScreen PressedYes\nwait 3\nshow\nwait 15\nshow", "--seed", "6");
+            string[] shows = Game.Shows(output);
 
             Assert.StartsWith("Revive\n", shows[0]);
             Assert.Contains("text ReviveScreen/RevivePrice: 10", shows[0]);
@@ -79,10 +55,10 @@ namespace Tests
         [Fact]
         public void DecliningTheReviveOrLettingItsCountdownRunOutEndsTheRunWithoutTakingFeathers()
         {
-            Game game = WithFeathers(50);
-            string output = game.Play(LaterToMenu + "press MainMenuScreen Play\nwait 1\ntap\nwait 6\nshow\npress ReviveScreen PressedNo\nwait 1\nshow\n" +
+            Game game = Game.WithFeathers(50);
+            string output = game.Play(Game.LaterToMenu + "press MainMenuScreen Play\nwait 1\ntap\nwait 6\nshow\npress ReviveScreen PressedNo\nwait 1\nshow\n" +
                                       "press GameOverScreen Play\nwait 1\ntap\nwait 4.5\nshow\nwait 3\nshow", "--seed", "6");
-            string[] shows = Shows(output);
+            string[] shows = Game.Shows(output);
 
             Assert.StartsWith("Revive\n", shows[0]);
             Assert.StartsWith("GameOver\n", shows[1]);
@@ -106,7 +82,7 @@ namespace Tests
             string output = game.Play("wait 2\nanswer NO\nanswer Yes\nwait 2\npress MainMenuScreen Play\nwait 1\ntap\nwait 6\nshow\n" +
                                       "press GameOverScreen ShareButton\npress GameOverScreen Leaderboard\nstep\npress GameOverScreen Play\nwait 8\nshow\n" +
                                       "press GameOverScreen ChangeCat\nshow", "--seed", "6");
-            string[] shows = Shows(output);
+            string[] shows = Game.Shows(output);
 
             Assert.StartsWith("GameOver\n", shows[0]);
             Assert.Contains("text GameOverScreen/Score: 24\ntext GameOverScreen/BestScore: 24\ntext GameOverScreen/TotalFeathers: 3", shows[0]);
@@ -127,7 +103,7 @@ namespace Tests
             string output = new Game().Play(Game.ToMenu + "press MainMenuScreen Play\nwait 1\ntap\nwait 2.5\npress GameController PausedButtonPressed\nshow\nwait 1\nshow\n" +
                                             "press PauseScreen ToggleMusic\nshow\npress PauseScreen ToggleMusic\npress PauseScreen ResumeGame\nwait 0.5\nshow\n" +
                                             "press GameController PausedButtonPressed\nback\nwait 0.5\nshow", "--seed", "6");
-            string[] shows = Shows(output);
+            string[] shows = Game.Shows(output);
 
             Assert.StartsWith("Pause\n", shows[0]);
             Assert.Contains("sprite BirdBody", shows[0]);
@@ -152,7 +128,7 @@ namespace Tests
                 ads.providers.Clear();
             };
             string output = game.Play(Game.ToMenu + "show\npress MainMenuScreen Play\nwait 1\nshow\nwait 10\nstep\npress GameOverScreen ChangeCat\nshow\npress Banner BannerPressed", "--seed", "6");
-            string[] shows = Shows(output);
+            string[] shows = Game.Shows(output);
 
             Assert.Equal(new[] { "at", "hidden", "at" }, Regex.Matches(output, @"\[ad\] AppLovin banner (\w+)").Select(m => m.Groups[1].Value));
             Assert.True(output.IndexOf("[ad] AppLovin banner hidden") < output.IndexOf("state: InGame"));
@@ -177,7 +153,7 @@ namespace Tests
             string afterPurchase = output.Substring(output.IndexOf("[store] purchase"));
 
             Assert.Contains("[store] purchase feathers_pack_1: purchased\n[ad] AppLovin banner hidden\n", afterPurchase);
-            Assert.StartsWith("GameOver\n", Shows(output)[1]);
+            Assert.StartsWith("GameOver\n", Game.Shows(output)[1]);
             Assert.DoesNotContain("[ad]", afterPurchase.Replace("[ad] AppLovin banner hidden", ""));
             Assert.DoesNotContain("HouseBanner", afterPurchase);
         }
@@ -218,7 +194,7 @@ namespace Tests
             first.Play(Game.ToMenu);
             first.Profile("PurchaseStoreItem", Enum.Parse(first.Type("StoreItem"), "Cat13"), 1u);
             first.Profile("SetCatType", Enum.Parse(first.Type("CatType"), "Cat13"));
-            List<string> palettes = Palettes(new Game(first.data), LaterToMenu, 4);
+            List<string> palettes = Palettes(new Game(first.data), Game.LaterToMenu, 4);
 
             Assert.Equal(new[] { "RGBA(0.235, 0.314, 0.235, 1.000) SeaTexure 3" }, palettes.Distinct());
         }

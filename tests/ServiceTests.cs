@@ -11,11 +11,6 @@ namespace Tests
 {
     public class ServiceTests
     {
-        /// <summary>
-        /// Ends a later launch at the main menu: it only asks the rate question (answered dislike).
-        /// </summary>
-        const string Relaunch = "wait 2\nanswer No\nwait 2\n";
-
         [Fact]
         public void FeathersPurchasesChoicesScoresAndSettingsSurviveARestart()
         {
@@ -25,14 +20,14 @@ namespace Tests
             object stats = first.Profile("playerStats");
             stats.GetType().GetProperty("hiScore").SetValue(stats, 42u);
             stats.GetType().GetProperty("totalRevives").SetValue(stats, 3u);
-            new Game(first.data).Play(Relaunch + "press MainMenuScreen PressedPausedButton\nwait 1\n"
+            new Game(first.data).Play(Game.LaterToMenu + "press MainMenuScreen PressedPausedButton\nwait 1\n"
                 + "press SettingsScreen ToggleMusic\npress SettingsScreen ToggleRevive\npress SettingsScreen PressedBackButton\nwait 1\n"
                 + "press MainMenuScreen CatSelect\nwait 1\npress CatSelectScreen RightButtonPressed\npress CatSelectScreen UnlockCat\n"
                 + "press CatSelectScreen PressedItemsButton\nwait 1\npress ItemsScreen PressedBuyButton Hat2\n"
                 + "press ItemsScreen PressedGlassesButton\npress ItemsScreen PressedBuyButton Glasses1");
 
             Game restarted = new Game(first.data);
-            string output = restarted.Play(Relaunch + "show\npress MainMenuScreen PressedPausedButton\nwait 1\nshow\nback\nwait 1\n"
+            string output = restarted.Play(Game.LaterToMenu + "show\npress MainMenuScreen PressedPausedButton\nwait 1\nshow\nback\nwait 1\n"
                 + "press MainMenuScreen CatSelect\nwait 1\nshow\npress CatSelectScreen PressedItemsButton\nwait 1\nshow\n"
                 + "press ItemsScreen PressedGlassesButton\nshow");
 
@@ -83,7 +78,7 @@ namespace Tests
             File.Copy(Path.Combine(other.data, "cloud.txt"), Path.Combine(device.data, "cloud.txt"), true);
 
             Game merged = new Game(device.data);
-            string output = merged.Play(Relaunch + "press MainMenuScreen CatSelect\nwait 1\nshow");
+            string output = merged.Play(Game.LaterToMenu + "press MainMenuScreen CatSelect\nwait 1\nshow");
 
             Assert.Contains("text CatSelectScreen/TotalFeathers: 80", output);
             Assert.Contains("text CatSelectScreen/CatName: Tabby", output);
