@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -95,6 +96,24 @@ namespace Tests
             Assert.Contains("text GameOverScreen/Score: 7\ntext GameOverScreen/BestScore: 24\ntext GameOverScreen/TotalFeathers: 4", shows[1]);
             Assert.StartsWith("CatSelect\n", shows[2]);
             Assert.Equal(4u, game.Profile("TotalFeathers"));
+        }
+
+        [Fact]
+        public void AScoreOfAThousandReportsTheClimbingAchievementsUpToIt()
+        {
+            Game game = new Game();
+            game.step = () =>
+            {
+                dynamic scene = game.Static("GameScene", "instance");
+                object cat = scene.gameController.catController;
+                cat.GetType().GetField("_runDistance", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(cat, 1000f);
+            };
+            string output = game.Play("wait 2\nanswer NO\nanswer Yes\nwait 2\npress MainMenuScreen Play\nwait 1\nstep\nwait 10\nshow", "--seed", "6");
+
+            Assert.StartsWith("GameOver\n", Game.Shows(output)[0]);
+            Assert.Contains("[play games] achievement unlocked ACHIEVEMENT_GOOD_CLIMBER_ID", output);
+            Assert.Contains("[play games] achievement unlocked ACHIEVEMENT_SUPER_CAT_ID", output);
+            Assert.DoesNotContain("ACHIEVEMENT_MARATHON_CAT_ID", output);
         }
 
         [Fact]
