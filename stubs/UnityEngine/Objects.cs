@@ -99,8 +99,6 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
-            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                if (GetComponent(r.type) == null) AddComponent(r.type);
             Component c = NewComponent(type);
             if (c is MonoBehaviour) PlayerLoop.Refresh((MonoBehaviour)c);
             return c;
@@ -217,7 +215,6 @@ namespace UnityEngine
         [NonSerialized] internal bool awoken, live, started;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return PlayerLoop.StartCoroutine(this, routine); }
-        public void StopAllCoroutines() { PlayerLoop.StopCoroutines(this); }
     }
 
     // World position = parent's world position + localPosition; rotation and scale do not propagate to positions.
@@ -269,8 +266,6 @@ namespace UnityEngine
             if (was != gameObject.activeInHierarchy) PlayerLoop.ActiveChanged(gameObject);
         }
 
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
 
         internal void TakeOver(Transform old)
         {
@@ -295,18 +290,11 @@ namespace UnityEngine
 
     public class YieldInstruction { }
 
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal float seconds;
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
         internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitFor;
-        internal float resumeAt;
         internal int yieldedFrame;
         internal bool done;
     }
@@ -319,11 +307,4 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ExecuteInEditMode : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
-    {
-        public Type type;
-        public RequireComponent(Type type) { this.type = type; }
-    }
 }

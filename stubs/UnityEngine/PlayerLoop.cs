@@ -280,7 +280,7 @@ namespace UnityEngine
         {
             if (co.waitFor is WWW) return ((WWW)co.waitFor).isDone;
             if (co.waitFor is Coroutine) return ((Coroutine)co.waitFor).done;
-            return Time.frameCount > co.yieldedFrame && Time.time >= co.resumeAt;
+            return Time.frameCount > co.yieldedFrame;
         }
 
         // Runs the coroutine to its next yield; a yielded IEnumerator runs nested.
@@ -296,7 +296,6 @@ namespace UnityEngine
                     if (y is IEnumerator) { co.stack.Push((IEnumerator)y); continue; }
                     co.waitFor = y;
                     co.yieldedFrame = Time.frameCount;
-                    co.resumeAt = y is WaitForSeconds ? Time.time + ((WaitForSeconds)y).seconds : float.NegativeInfinity;
                     return;
                 }
             }
@@ -423,8 +422,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get; private set; }
         public static float timeScale { get; set; } = 1f;
-        public static float time { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
         public static int frameCount { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
 
@@ -432,8 +429,6 @@ namespace UnityEngine
         {
             frameCount++;
             deltaTime = step * timeScale;
-            time += deltaTime;
-            realtimeSinceStartup += step;
         }
     }
 

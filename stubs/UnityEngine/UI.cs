@@ -57,13 +57,6 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.Events
 {
+    // AdBanner imports this namespace but uses nothing from it.
     public delegate void UnityAction();
-
-    public class UnityEvent
-    {
-        readonly List<UnityAction> listeners = new List<UnityAction>();
-
-        public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
-    }
 }
