@@ -21,7 +21,7 @@ namespace Example
 
         public static void Run(string[] args, TextReader input)
         {
-            string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "hypercat");
+            string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "cat-game");
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--data") dataPath = args[++i];
@@ -84,10 +84,17 @@ namespace Example
         }
 
         /// <summary>
-        /// Does what the scene's button would: calls the method on a behaviour of the named object.
+        /// Does what the scene's button would: calls the method on a behaviour of the named object,
+        /// when a button on screen stands for that press.
         /// </summary>
         static void Press(string objectName, string method, string arg)
         {
+            string press = objectName + " " + method + (arg == null ? "" : " " + arg);
+            if (!PlayerLoop.objects.Select(o => o.GetComponent<Button>()).Any(b => OnScreen(b) && Scene.presses[b] == press))
+            {
+                Console.WriteLine("no button on screen for press " + press);
+                return;
+            }
             GameObject target = Find(objectName);
             if (target == null)
             {
@@ -121,6 +128,13 @@ namespace Example
             Console.WriteLine(objectName + " has no button " + method);
         }
 
+        // A button is on screen, where a finger can touch it, when its object is active and no
+        // canvas above it is disabled.
+        static bool OnScreen(Button button)
+        {
+            return button != null && button.gameObject.activeInHierarchy && OnEnabledCanvas(button);
+        }
+
         static bool OnEnabledCanvas(Component component)
         {
             for (Transform t = component.transform; t != null; t = t.parent)
@@ -147,7 +161,7 @@ namespace Example
                 if (text != null && text.enabled && OnEnabledCanvas(text) && !string.IsNullOrEmpty(text.text))
                     Console.WriteLine("text " + o.transform.parent.name + "/" + o.name + ": " + text.text);
                 Button button = o.GetComponent<Button>();
-                if (button != null && OnEnabledCanvas(button))
+                if (OnScreen(button))
                     Console.WriteLine("button " + o.transform.parent.name + "/" + o.name + " [" + button.image.sprite.name + "]: press " + Scene.presses[button]);
             }
             Camera camera = Camera.main;

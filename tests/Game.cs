@@ -22,7 +22,7 @@ namespace Tests
 
         public Game(string data = null) : base(isCollectible: true)
         {
-            this.data = data ?? Directory.CreateTempSubdirectory("hypercat").FullName;
+            this.data = data ?? Directory.CreateTempSubdirectory("cat-game").FullName;
         }
 
         protected override Assembly Load(AssemblyName name)

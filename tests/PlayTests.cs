@@ -17,7 +17,9 @@ namespace Tests
         [Fact]
         public void APlayedRunClimbsJumpsOnTapCollectsFeathersFromBirdsAndEndsOnABranch()
         {
-            string output = new Game().Play(Game.ToMenu + "press MainMenuScreen Play\nshow\nwait 1\nshow\ntap\nwait 0.5\nshow\nwait 10\nshow", "--seed", "6");
+            // Four more jumps in time, then none: the run hits more birds than the pool of four.
+            string output = new Game().Play(Game.ToMenu + "press MainMenuScreen Play\nshow\nwait 1\nshow\ntap\nwait 0.5\nshow\n" +
+                                            "wait 4\ntap\nwait 1.783\ntap\nwait 3.033\ntap\nwait 2.633\ntap\nwait 4\nshow", "--seed", "6");
             string[] shows = Game.Shows(output);
 
             Assert.StartsWith("MainMenu_ToInGame", shows[0]);
@@ -30,8 +32,11 @@ namespace Tests
             Assert.StartsWith("GameOver\n", shows[3]);
             Assert.Contains("HitBird", shows[3]);
             Assert.Contains("HitBranch, HitCat", shows[3]);
-            Assert.Contains("text GameUI/Feathers: 3", shows[3]);
-            Assert.Contains("sprite LeftBranch(Clone) branch_left at (-1.05, -2.1", shows[3]);
+            // Hit birds fall out of view and come back from the pool.
+            Assert.Contains("text GameUI/Feathers: 5", shows[3]);
+            Assert.Contains("sprite LeftBranch(Clone) branch_left at (-1.05, -2.0", shows[3]);
+            // The dead cat has fallen out of view.
+            Assert.DoesNotContain("sprite Cat ", shows[3]);
             Assert.True(Distance(shows[3]) > Distance(shows[2]));
         }
 
@@ -49,8 +54,8 @@ namespace Tests
             Assert.True(Distance(shows[1]) > Distance(shows[0]));
             // The second death of the run goes straight to game over: one revive a run.
             Assert.StartsWith("GameOver\n", shows[2]);
-            Assert.Contains("text GameOverScreen/TotalFeathers: 46", shows[2]);
-            Assert.Equal(46u, game.Profile("TotalFeathers"));
+            Assert.Contains("text GameOverScreen/TotalFeathers: 45", shows[2]);
+            Assert.Equal(45u, game.Profile("TotalFeathers"));
         }
 
         [Fact]
@@ -67,7 +72,7 @@ namespace Tests
             Assert.StartsWith("Revive\n", shows[2]);
             Assert.StartsWith("GameOver\n", shows[3]);
             Assert.DoesNotContain("Revived", output);
-            Assert.Equal(55u, game.Profile("TotalFeathers"));
+            Assert.Equal(56u, game.Profile("TotalFeathers"));
         }
 
         [Fact]
@@ -93,9 +98,9 @@ namespace Tests
             Assert.Single(Regex.Matches(output, @"\[ad\] PlayHaven Ad_Interstitial"));
             Assert.True(output.IndexOf("[ad] PlayHaven Ad_Interstitial") > output.IndexOf("[share]"));
             Assert.StartsWith("GameOver\n", shows[1]);
-            Assert.Contains("text GameOverScreen/Score: 7\ntext GameOverScreen/BestScore: 24\ntext GameOverScreen/TotalFeathers: 4", shows[1]);
+            Assert.Contains("text GameOverScreen/Score: 7\ntext GameOverScreen/BestScore: 24\ntext GameOverScreen/TotalFeathers: 3", shows[1]);
             Assert.StartsWith("CatSelect\n", shows[2]);
-            Assert.Equal(4u, game.Profile("TotalFeathers"));
+            Assert.Equal(3u, game.Profile("TotalFeathers"));
         }
 
         [Fact]
@@ -146,15 +151,18 @@ namespace Tests
                 dynamic ads = game.Static("AdManager", "instance");
                 ads.providers.Clear();
             };
-            string output = game.Play(Game.ToMenu + "show\npress MainMenuScreen Play\nwait 1\nshow\nwait 10\nstep\npress GameOverScreen ChangeCat\nshow\npress Banner BannerPressed", "--seed", "6");
+            // The house banner's button is hidden while the network banner shows: a press there does nothing.
+            string output = game.Play(Game.ToMenu + "show\npress Banner BannerPressed\npress MainMenuScreen Play\nwait 1\nshow\nwait 10\nstep\npress GameOverScreen ChangeCat\nshow\npress Banner BannerPressed", "--seed", "6");
             string[] shows = Game.Shows(output);
 
             Assert.Equal(new[] { "at", "hidden", "at" }, Regex.Matches(output, @"\[ad\] AppLovin banner (\w+)").Select(m => m.Groups[1].Value));
             Assert.True(output.IndexOf("[ad] AppLovin banner hidden") < output.IndexOf("state: InGame"));
             Assert.DoesNotContain("HouseBanner", shows[0] + shows[1]);
+            Assert.StartsWith("MainMenu\n", shows[0]);
+            Assert.Contains("no button on screen for press Banner BannerPressed\n", shows[0]);
             Assert.StartsWith("CatSelect\n", shows[2]);
             Assert.Contains("button Banner/HouseBanner [house_banner_", shows[2]);
-            Assert.EndsWith("[url] https://play.google.com/store/apps/details?id=com.prilatra.hypercat\n", output);
+            Assert.EndsWith("[url] " + game.Static("Constants", "GAME_APPSTORE_URL") + "\n", output);
         }
 
         [Fact]

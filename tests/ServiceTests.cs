@@ -95,9 +95,21 @@ namespace Tests
             string disliked = new Game(game.data).Play("wait 2\nanswer dislikeGame\nwait 1");
 
             Assert.Contains("[dialog] Rate the game: ", liked);
-            Assert.Contains("[url] https://play.google.com/store/apps/details?id=com.prilatra.hypercat", liked);
+            Assert.Contains("[url] " + game.Static("Constants", "GAME_APPSTORE_URL") + "\n", liked);
             Assert.Contains("state: MainMenu", liked);
-            Assert.Contains("[url] mailto:support@prilatra.example?subject=Hyper Cat Feedback", disliked);
+            Assert.Contains("[url] mailto:support@prilatra.example?subject=" + FeedbackSubject(game) + "\n", disliked);
+        }
+
+        /// <summary>
+        /// The feedback mail's subject as the game's rate handler spells it: the string it loads
+        /// (ldstr, 0x72, with a user-string token 0x70......) that ends in "Feedback".
+        /// </summary>
+        static string FeedbackSubject(Game game)
+        {
+            MethodInfo handler = game.Type("RateApp").GetMethod("PromptCallBack");
+            byte[] il = handler.GetMethodBody().GetILAsByteArray();
+            return Enumerable.Range(0, il.Length - 4).Where(i => il[i] == 0x72 && il[i + 4] == 0x70)
+                .Select(i => handler.Module.ResolveString(BitConverter.ToInt32(il, i + 1))).First(s => s.EndsWith("Feedback"));
         }
 
         [Fact]

@@ -5,8 +5,6 @@ namespace com.prilatra.game
 {
     public static class AppRaterHelper
     {
-        public const string storeUrl = "https://play.google.com/store/apps/details?id=com.prilatra.hypercat";
-
         /// <summary>
         /// Launches the helper waits for before it prompts by itself; recorded, the game asks for its prompts.
         /// </summary>
@@ -38,7 +36,7 @@ namespace com.prilatra.game
         /// </summary>
         public static void rateAppNow()
         {
-            Application.OpenURL(storeUrl);
+            Application.OpenURL(Constants.GAME_APPSTORE_URL);
         }
     }
 }

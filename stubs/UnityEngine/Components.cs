@@ -117,6 +117,15 @@ namespace UnityEngine
         {
             angularVelocity += mode == ForceMode2D.Impulse ? torque : torque * Time.fixedDeltaTime;
         }
+
+        // One physics step (mass 1): a body that is not kinematic falls under gravity and moves its
+        // object by its velocity; kinematic bodies are left to the scripts.
+        internal void Step(float dt)
+        {
+            if (isKinematic) return;
+            velocity += Physics2D.gravity * dt;
+            transform.position += (Vector3)(velocity * dt);
+        }
     }
 
     public class Collider2D : Behaviour
@@ -136,6 +145,8 @@ namespace UnityEngine
     public static class Physics2D
     {
         static readonly bool[] ignored = new bool[32 * 32];
+
+        public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
 
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
         {

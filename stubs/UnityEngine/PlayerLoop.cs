@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the player loop (scene load, frames, messages, coroutines, cloning,
-// trigger contacts), Time and Input. PlayerLoop is the driver the start uses; it is not a Unity API.
+// 2D bodies and trigger contacts), Time and Input. PlayerLoop is the driver the start uses; it is not a Unity API.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -92,6 +92,10 @@ namespace UnityEngine
 
             foreach (MonoBehaviour b in scripts)
                 if (b.live) { StartIfNeeded(b); Send(b, "LateUpdate", null); }
+
+            foreach (GameObject go in live.ToArray())
+                foreach (Component c in go.components.ToArray())
+                    if (c is Rigidbody2D && go.activeInHierarchy) ((Rigidbody2D)c).Step(Time.deltaTime);
 
             Contacts();
 
