@@ -26,6 +26,7 @@ public class BirdController : MonoBehaviour {
     void Start () {
         anim = GetComponent<Animator>();
         _state = BirdState.Fall;
+        startPosition = transform.localPosition;
     }
     private void OnEnable()
     {
@@ -34,6 +35,7 @@ public class BirdController : MonoBehaviour {
         rigidbody2D.angularVelocity = 0f;
         rigidbody2D.velocity = Vector2.zero;
         transform.rotation = Quaternion.identity;
+        transform.localPosition = startPosition;
         _state = BirdState.Fall;
         // Each reuse from the pool gets a fresh fall speed between minSpeed and maxSpeed, in units
         // per second.

@@ -19,7 +19,8 @@ namespace Tests
         {
             // Four more jumps in time, then none: the run hits more birds than the pool of four.
             string output = new Game().Play(Game.ToMenu + "press MainMenuScreen Play\nshow\nwait 1\nshow\ntap\nwait 0.5\nshow\n" +
-                                            "wait 4\ntap\nwait 1.783\ntap\nwait 3.033\ntap\nwait 2.633\ntap\nwait 4\nshow", "--seed", "6");
+                                            "wait 4\ntap\nwait 1.783\ntap\nwait 3.033\ntap\nwait 2.633\ntap\nwait 4\nshow\n" +
+                                            "press GameOverScreen Play\nwait 2\nshow", "--seed", "6");
             string[] shows = Game.Shows(output);
 
             Assert.StartsWith("MainMenu_ToInGame", shows[0]);
@@ -34,10 +35,14 @@ namespace Tests
             Assert.Contains("HitBranch, HitCat", shows[3]);
             // Hit birds fall out of view and come back from the pool.
             Assert.Contains("text GameUI/Feathers: 5", shows[3]);
-            Assert.Contains("sprite LeftBranch(Clone) branch_left at (-1.05, -2.0", shows[3]);
+            Assert.Contains("sprite RightBranch(Clone) branch_right at (1.05, -2.0", shows[3]);
             // The dead cat has fallen out of view.
             Assert.DoesNotContain("sprite Cat ", shows[3]);
             Assert.True(Distance(shows[3]) > Distance(shows[2]));
+            // In the next run, birds the cat hit come back where the spawner puts them (x -0.7 to 0.7).
+            MatchCollection birds = Regex.Matches(shows[4], @"sprite BirdBody bird\d\d_fly\d.png at \((-?[\d.]+),");
+            Assert.NotEmpty(birds);
+            Assert.All(birds, bird => Assert.InRange(float.Parse(bird.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), -0.9f, 0.9f));
         }
 
         [Fact]
@@ -54,8 +59,8 @@ namespace Tests
             Assert.True(Distance(shows[1]) > Distance(shows[0]));
             // The second death of the run goes straight to game over: one revive a run.
             Assert.StartsWith("GameOver\n", shows[2]);
-            Assert.Contains("text GameOverScreen/TotalFeathers: 45", shows[2]);
-            Assert.Equal(45u, game.Profile("TotalFeathers"));
+            Assert.Contains("text GameOverScreen/TotalFeathers: 46", shows[2]);
+            Assert.Equal(46u, game.Profile("TotalFeathers"));
         }
 
         [Fact]
@@ -72,7 +77,7 @@ namespace Tests
             Assert.StartsWith("Revive\n", shows[2]);
             Assert.StartsWith("GameOver\n", shows[3]);
             Assert.DoesNotContain("Revived", output);
-            Assert.Equal(56u, game.Profile("TotalFeathers"));
+            Assert.Equal(55u, game.Profile("TotalFeathers"));
         }
 
         [Fact]
@@ -98,9 +103,9 @@ namespace Tests
             Assert.Single(Regex.Matches(output, @"\[ad\] PlayHaven Ad_Interstitial"));
             Assert.True(output.IndexOf("[ad] PlayHaven Ad_Interstitial") > output.IndexOf("[share]"));
             Assert.StartsWith("GameOver\n", shows[1]);
-            Assert.Contains("text GameOverScreen/Score: 7\ntext GameOverScreen/BestScore: 24\ntext GameOverScreen/TotalFeathers: 3", shows[1]);
+            Assert.Contains("text GameOverScreen/Score: 7\ntext GameOverScreen/BestScore: 24\ntext GameOverScreen/TotalFeathers: 4", shows[1]);
             Assert.StartsWith("CatSelect\n", shows[2]);
-            Assert.Equal(3u, game.Profile("TotalFeathers"));
+            Assert.Equal(4u, game.Profile("TotalFeathers"));
         }
 
         [Fact]
