@@ -46,7 +46,8 @@ namespace Example
             GameObject cameraObject = Obj("Main Camera", null, 0f, 0.5f);
             cameraObject.tag = "MainCamera";
             Camera camera = cameraObject.AddComponent<Camera>();
-            cameraObject.AddComponent<ScaleCamera>();
+            // The scene is laid out for a view 3.6 units wide: the branch spawners sit on its edges.
+            cameraObject.AddComponent<ScaleCamera>().targetWidth = 360;
             CameraFollower follower = cameraObject.AddComponent<CameraFollower>();
             CameraShake shake = cameraObject.AddComponent<CameraShake>();
             shake.cameraTransform = cameraObject.transform;

@@ -145,6 +145,8 @@ public class AdProviderAppLovin : AdProvider
                 {
                     DebugLog.Log("applovin ShowAd banner " + _type);
 
+                    // Caching left the banner far off-screen; it is shown at the bottom centre.
+                    AppLovin.SetAdPosition(AppLovin.AD_POSITION_CENTER, AppLovin.AD_POSITION_BOTTOM);
                     AppLovin.ShowAd();
                 }
                 break;
@@ -204,13 +206,10 @@ public class AdProviderAppLovin : AdProvider
 
         if (string.Equals(_event, "DISPLAYEDINTER"))
         {
-            if (_hasCachedBanner)
-            {
-                DebugLog.Log("onAppLovinEventReceived DISPLAYED INTER");
-                
-                string _param = "AppLovin" + "," + AdType.Ad_Interstitial;
-                AdManager.instance.AdDidShow(_param);
-            }
+            DebugLog.Log("onAppLovinEventReceived DISPLAYED INTER");
+
+            string _param = "AppLovin" + "," + AdType.Ad_Interstitial;
+            AdManager.instance.AdDidShow(_param);
         }
 
         if (string.Equals(_event, "LOADEDBANNER"))
@@ -270,7 +269,7 @@ public class AdProviderAppLovin : AdProvider
             char[] delimiter = new char[] { '|' };
             string[] splittedRewardString;
             splittedRewardString = _event.Split(delimiter);
-            double amount = double.Parse(splittedRewardString[1]);
+            double amount = double.Parse(splittedRewardString[1], System.Globalization.CultureInfo.InvariantCulture);
             _rewardAmount = (int)amount;
             _rewardPlayer = true;
         }

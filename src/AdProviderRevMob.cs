@@ -179,6 +179,7 @@ public class AdProviderRevMob : AdProvider
 			{
 				_banner.Release();
 				_banner = null;
+				cachedBanner = false;
 			}
 		}
 			break;

@@ -12,9 +12,8 @@ public class Analytics
 	{
 		get
 		{
-			// The getter never stores what it builds, so every read while _instance is null
-			// constructs a new object and replaces the static provider.
-			return _instance == null ? new Analytics() : _instance;
+			// The first read builds the one instance and its provider; later reads return it.
+			return _instance == null ? (_instance = new Analytics()) : _instance;
 		}
 	}
 

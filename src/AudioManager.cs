@@ -114,9 +114,9 @@ public class AudioManager : MonoBehaviour
 				case AudioTrack.InGame:
 					bgTrack.clip = bgClips[1];
 					break;
-				// None leaves the previous clip assigned, so Play below restarts that clip.
+				// None leaves the music stopped.
 				case AudioTrack.None:
-					break;
+					return;
 			}
 		
 			// 0.8 is the default music volume, which ResetBgTrackVolume also restores.

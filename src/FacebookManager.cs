@@ -435,8 +435,9 @@ public class FacebookManager {
 			var responseObject = Json.Deserialize(result.Text) as Dictionary<string, object>;
 			
 			object obj = 0;
-			// "cancelled" is checked first. A reply with neither key raises no event at all.
-			if (responseObject.TryGetValue ("cancelled", out obj)) {
+			// "cancelled" is checked first; empty or non-JSON text counts as not sent. A reply with
+			// neither key raises no event at all.
+			if (responseObject == null || responseObject.TryGetValue ("cancelled", out obj)) {
 				Log ("Request cancelled");
 				
 				if(OnAppRequestCallback != null)
@@ -482,9 +483,10 @@ public class FacebookManager {
 			var responseObject = Json.Deserialize(response.Text) as Dictionary<string, object>;
 			
 			object obj = 0;
-			// Either key counts as posted. Any other reply, errors included, is reported as false.
-			if (responseObject.TryGetValue ("post_id", out obj) ||
-				responseObject.TryGetValue ("id", out obj)) {
+			// Either key counts as posted. Any other reply, errors and empty or non-JSON text included,
+			// is reported as false.
+			if (responseObject != null && (responseObject.TryGetValue ("post_id", out obj) ||
+				responseObject.TryGetValue ("id", out obj))) {
 				Log ("Request sent");
 				
 				if(OnPublishFeedCallback != null)
@@ -534,10 +536,12 @@ public class FacebookManager {
 		if(response != null)
 		{
 			// Expects a "data" array whose entries carry page_id as a string, compared exactly
-			// with the stored _pageId.
+			// with the stored _pageId; a reply without one, an error included, finds no like.
 			var responseObject = Json.Deserialize(response.Text) as Dictionary<string, object>;
 			List<object> listDataResult = new List<object>();
-			listDataResult = (List<object>)responseObject["data"];
+			object data = null;
+			if (responseObject != null && responseObject.TryGetValue("data", out data) && data is List<object>)
+				listDataResult = (List<object>)data;
 			
 			if(listDataResult.Count > 0)
 			{

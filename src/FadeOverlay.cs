@@ -54,13 +54,12 @@ public class FadeOverlay : MonoBehaviour {
 
 	void FadeOutCompleteEvent () {
 		DebugLog.Log("FadeOutCompleteEvent");
+		// Deactivated before listeners run, so a listener that calls DoFadeIn again keeps it active.
+		gameObject.SetActive(false);
 
 		if (OnFadeOutComplete != null) {
 			OnFadeOutComplete();
 		}
-		// Deactivated after listeners run, so a listener that calls DoFadeIn again gets its
-		// activation undone.
-		gameObject.SetActive(false);
 	}
 
 	void FlashCompleteEvent () {

@@ -38,6 +38,8 @@ public class GPlusSignInPrompt : MonoBehaviour
 	{
 		if(_signInFromConfirmation)
 		{   DebugLog.Log("SignInGooglePlusSuccess");
+			// Only the first result after the dialog's yes resumes the game.
+			_signInFromConfirmation = false;
 			GameScene.instance.ResumeGame();
 		}
 	}
@@ -47,6 +49,7 @@ public class GPlusSignInPrompt : MonoBehaviour
 		if(_signInFromConfirmation)
 		{
 			DebugLog.Log("SignInGooglePlusFailed");
+			_signInFromConfirmation = false;
 			GameScene.instance.ResumeGame();
 		}
 	}

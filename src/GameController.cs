@@ -174,18 +174,19 @@ public class GameController : GameTouchable {
 
     public void UpdateCameraBackGroundColour()
     {
-        // Cat13 always uses palette 3 with white text and does not advance the rotation count.
+        // Cat13 always uses palette 3 with white text and does not advance the rotation count or
+        // change its index, so other cats go on from their own palette.
         if (UserProfileManager.instance.GetCatType() == CatType.Cat13)
         {
-            _currColourIdx = 3;
-            if (_preCurrColourIdx != _currColourIdx)
+            int _zombieColourIdx = 3;
+            if (_preCurrColourIdx != _zombieColourIdx)
             {
-                Camera.main.backgroundColor = seaAndSkyPalette[_currColourIdx].sky;
-                seaGameObject.SetSeaTexture(_currColourIdx);
+                Camera.main.backgroundColor = seaAndSkyPalette[_zombieColourIdx].sky;
+                seaGameObject.SetSeaTexture(_zombieColourIdx);
                 distanceText.color = Color.white;
                 featherText.color = Color.white;
             }
-            _preCurrColourIdx = _currColourIdx;
+            _preCurrColourIdx = _zombieColourIdx;
             return;
         }
 

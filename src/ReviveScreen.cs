@@ -79,10 +79,15 @@ public class ReviveScreen : BaseScreen
             PlayButtonSound();
             AudioManager.instance.ResetBgTrackVolume();
 
-            // With fewer feathers than the cost the revive still goes ahead with nothing deducted.
+            // With fewer feathers than the cost there is no revive: the run ends as with No.
             if(UserProfileManager.instance.TotalFeathers>=ReviveCost)
             {
                 UserProfileManager.instance.DeductFeathersBalance(ReviveCost);
+            }
+            else
+            {
+                GameScene.instance.SetMenuState(MenuState.Revive_ToGameOver);
+                return;
             }
 
             Analytics.instance.LogEvent("Revived");

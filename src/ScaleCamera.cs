@@ -16,9 +16,9 @@ public class ScaleCamera : MonoBehaviour
         // Dividing by Screen.width then multiplying by it gives targetWidth back, apart from float
         // rounding.
         int TrueTargetWidth = Mathf.RoundToInt((float) targetWidth / Screen.width * Screen.width);     
-        // Half the target width in units, e.g. 640 / 100 * 0.5 = 3.2; this sets the camera's
-        // vertical half height.
-        GetComponent<Camera>().orthographicSize = ((float)TrueTargetWidth/(float)(pixelsToUnits))*0.5f;        
+        // Half the target width in units, e.g. 640 / 100 * 0.5 = 3.2, times height / width gives the
+        // vertical half height that shows exactly the target width (4.8 on a 640 x 960 screen).
+        GetComponent<Camera>().orthographicSize = ((float)TrueTargetWidth/(float)(pixelsToUnits))*0.5f*Screen.height/Screen.width;
 	}
 
 }

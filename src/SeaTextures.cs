@@ -19,8 +19,10 @@ public class SeaTextures : MonoBehaviour
 		
     	DebugLog.Log("texture "+_originalTexture.width+originalSeaSprite.textureRect+originalSeaSprite.textureRectOffset);
     	
-    	int offsetY = (int)(originalSeaSprite.textureRectOffset.y+originalSeaSprite.textureRect.y);
-    	int offsetX = (int)(originalSeaSprite.textureRectOffset.x+originalSeaSprite.textureRect.x);
+    	// textureRect is already the trimmed area in the atlas; textureRectOffset is relative to the
+    	// sprite's own rect, so it is not added.
+    	int offsetY = (int)originalSeaSprite.textureRect.y;
+    	int offsetX = (int)originalSeaSprite.textureRect.x;
     	
     	int w = (int)originalSeaSprite.textureRect.width;
 		int h = (int)originalSeaSprite.textureRect.height;

@@ -25,8 +25,8 @@ namespace Tests
 
             Assert.StartsWith("MainMenu_ToInGame", shows[0]);
             Assert.StartsWith("InGame\nmusic: InGameTheme", shows[1]);
-            Assert.Contains("sprite Cat cat01_climb2.png at (0.45, -2.50)", shows[1]);
-            Assert.Contains("sprite Cat cat01_jump3.png at (-0.45, -2.50)", shows[2]);
+            Assert.Contains("sprite Cat cat01_climb2.png at (0.45, -2.49)", shows[1]);
+            Assert.Contains("sprite Cat cat01_jump3.png at (-0.45, -2.49)", shows[2]);
             Assert.Contains("sounds since last show: Jump", shows[2]);
             Assert.True(Distance(shows[2]) > Distance(shows[1]));
             Assert.Contains("Branch(Clone) branch_", output);
@@ -160,7 +160,9 @@ namespace Tests
             string output = game.Play(Game.ToMenu + "show\npress Banner BannerPressed\npress MainMenuScreen Play\nwait 1\nshow\nwait 10\nstep\npress GameOverScreen ChangeCat\nshow\npress Banner BannerPressed", "--seed", "6");
             string[] shows = Game.Shows(output);
 
-            Assert.Equal(new[] { "at", "hidden", "at" }, Regex.Matches(output, @"\[ad\] AppLovin banner (\w+)").Select(m => m.Groups[1].Value));
+            // Caching loads the banner off-screen; shown on a menu, it sits at the bottom.
+            Assert.Equal(new[] { "at (-10000, -50000)", "at (center, bottom)", "hidden", "at (center, bottom)" },
+                         Regex.Matches(output, @"\[ad\] AppLovin banner (hidden|at \(.*\))").Select(m => m.Groups[1].Value));
             Assert.True(output.IndexOf("[ad] AppLovin banner hidden") < output.IndexOf("state: InGame"));
             Assert.DoesNotContain("HouseBanner", shows[0] + shows[1]);
             Assert.StartsWith("MainMenu\n", shows[0]);

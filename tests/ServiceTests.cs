@@ -165,6 +165,8 @@ namespace Tests
                 foreach (string page in new[] { "123", "456", "1 OR 1" }) Game.Member(type, facebook, "CheckForFBLike", page);
                 user = Game.Member(type, facebook, "userFb");
                 Game.Member(type, facebook, "LogOut");
+                // Logged out, the like query comes back as an error: no like.
+                Game.Member(type, facebook, "CheckForFBLike", "123");
             }
             finally
             {
@@ -177,7 +179,7 @@ namespace Tests
             Assert.Equal("Local User", Game.Member(user.GetType(), user, "name"));
             Assert.Contains("[facebook] request dialog: Climb with me: sent", printed.ToString());
             Assert.Equal(new[] { true }, inviteAnswers);
-            Assert.Equal(new[] { true, false, false }, likeAnswers);
+            Assert.Equal(new[] { true, false, false, false }, likeAnswers);
             Assert.Equal(false, Game.Member(type, facebook, "IsLoggedIn"));
             Assert.Null(Game.Member(type, facebook, "userFb"));
             Assert.Contains("[facebook] logged out", printed.ToString());

@@ -15,6 +15,9 @@ namespace Tests
             Assert.Contains("state: LoadingScreen_ToMainMenu", output);
             Assert.Contains("state: MainMenu\nmusic: MainTheme", output);
             Assert.Contains("text MainMenuScreen/TotalFeathers: 0", output);
+            // The view is as wide as the scene's target width, 360 pixels at 100 a unit, on a tall screen.
+            dynamic camera = game.Static("UnityEngine.Camera", "main");
+            Assert.Equal(3.6f, (float)(2 * camera.orthographicSize * camera.aspect), 3);
         }
     }
 }

@@ -9,10 +9,12 @@ public static class AppLovin
     /// </summary>
     public const int rewardAmount = 5;
 
+    public const string AD_POSITION_CENTER = "center";
+    public const string AD_POSITION_BOTTOM = "bottom";
+
     static bool _initialised;
     static string _listener;
-    static float _bannerX;
-    static float _bannerY;
+    static string _bannerPosition = "0, 0";
     static bool _bannerLoaded;
     static bool _bannerVisible;
     static bool _interstitialReady;
@@ -37,8 +39,20 @@ public static class AppLovin
 
     public static void SetAdPosition(float x, float y)
     {
-        _bannerX = x;
-        _bannerY = y;
+        SetAdPosition(x.ToString(), y.ToString());
+    }
+
+    /// <summary>
+    /// Places the banner by pixels or by AD_POSITION names; a banner that is up moves there.
+    /// </summary>
+    public static void SetAdPosition(string horizontal, string vertical)
+    {
+        string position = horizontal + ", " + vertical;
+        if (_bannerVisible && position != _bannerPosition)
+        {
+            Console.WriteLine("[ad] AppLovin banner at (" + position + ")");
+        }
+        _bannerPosition = position;
     }
 
     /// <summary>
@@ -58,7 +72,7 @@ public static class AppLovin
         if (!_bannerVisible)
         {
             _bannerVisible = true;
-            Console.WriteLine("[ad] AppLovin banner at (" + _bannerX + ", " + _bannerY + ")");
+            Console.WriteLine("[ad] AppLovin banner at (" + _bannerPosition + ")");
             Send("DISPLAYEDBANNER");
         }
     }
