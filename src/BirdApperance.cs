@@ -24,12 +24,10 @@ public class BirdApperance : MonoBehaviour {
     public List<BirdFrames> birds = new List<BirdFrames>();
     Dictionary<string, Sprite> _birdFrames = new Dictionary<string, Sprite>();
 
-	#region 
 	const string BIRD_FLY1 = "bird01_fly1.png";
 	const string BIRD_FLY2 = "bird01_fly2.png";
 	const string BIRD_FLY3 = "bird01_fly3.png";
 	const string BIRD_DEAD = "bird01_dead.png";
-	#endregion
 
 	// Use this for initialization
 	void Start () {

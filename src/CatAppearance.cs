@@ -30,7 +30,6 @@ public class CatAppearance : MonoBehaviour {
     public Sprite[] glassesSprites;
     public SpriteRenderer glassesRenderer;
 
-    #region 
     const string CAT_CLIMB1 = "cat01_climb1.png";
     const string CAT_CLIMB2 = "cat01_climb2.png";
     const string CAT_CLIMB3 = "cat01_climb3.png";
@@ -38,7 +37,6 @@ public class CatAppearance : MonoBehaviour {
     const string CAT_JUMP1 = "cat01_jump1.png";
     const string CAT_JUMP2 = "cat01_jump2.png";
     const string CAT_JUMP3 = "cat01_jump3.png";
-    #endregion
 
     #region local variables
     private HatType _currentHat = HatType.Hat_None;

@@ -441,8 +441,7 @@ public class CatController : MonoBehaviour {
 
         }
     }
-    #region 
-    
+
     public void SetCatType(CatType _newCatType)
     {
         catAppearance.SetCat(_newCatType);
@@ -495,5 +494,4 @@ public class CatController : MonoBehaviour {
     {
         catAppearance.HideGlasses();
     }
-    #endregion
 }

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-#region ENUMS
-
 /// <summary>
 /// Because these are const, code that reads them keeps the compiled-in value until it is rebuilt.
 /// </summary>
@@ -18,4 +16,3 @@ public class Constants{
 	public const string GAME_URL = "http://link.example/game";
 	public const string GAME_APPSTORE_URL = "https://play.google.com/store/apps/details?id=com.prilatra.hypercat";
 }
-#endregion
