@@ -192,9 +192,7 @@ public class CatController : MonoBehaviour {
                 // in a single frame.
                 _jumpTime = Mathf.Min(_jumpTime, _maxRevive);
                 float _t = reviveCurve.Evaluate(_jumpTime);
-                Vector3 _newPoint = Vector3.zero;
-                _newPoint = Vector3.Lerp(revivePositionStart.position, revivePosition.position, _t);
-                transform.position = _newPoint;
+                transform.position = Vector3.Lerp(revivePositionStart.position, revivePosition.position, _t);
                 if (_jumpTime >= _maxRevive)
                 {
                     // RevivingFlash is not handled by the switch, so the cat waits until

@@ -198,8 +198,7 @@ public class CatSelectScreen : BaseScreen
 		catPrice.text = price.ToString();
 		// Name keys count from 1: index 0 reads CAT_1_NAME.
 		string catKey = "CAT_" + (((int)_currentCat + 1).ToString()) + "_NAME";
-		string catName = LanguageManager.GetText(catKey);
-		this.catName.text = catName;
+		catName.text = LanguageManager.GetText(catKey);
 		
 		// Browsing to an owned cat selects it right away.
 		SelectCat();

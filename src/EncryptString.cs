@@ -31,15 +31,13 @@ public class EncryptString : MonoBehaviour
     public static string Decrypt2(string encryptedString)
     {
         var data = Convert.FromBase64String(encryptedString);
-        string decodedString = System.Text.Encoding.UTF8.GetString(data);
-        return decodedString;
+        return System.Text.Encoding.UTF8.GetString(data);
     }
 
     public static string Encrypt2(string decryptedString)
     {
         var plainTextBytes = System.Text.Encoding.UTF8.GetBytes(decryptedString);
-        string result = System.Convert.ToBase64String(plainTextBytes);
-        return result;
+        return System.Convert.ToBase64String(plainTextBytes);
     }
 
     public static bool IsBase64String(string s)

@@ -454,17 +454,14 @@ public class FacebookManager {
 	
 	public void PublishFeed(string title, string message, string url, string pictureURL)
 	{
-		string link = url;
-		string picture = pictureURL;
-		
 		FacebookDelegate callback = new FacebookDelegate(FeedCallback);
 		FB.Feed(
 			string.Empty,
-			link,
+			url,
 			title,
 			string.Empty,
 			message,
-			picture,
+			pictureURL,
 			string.Empty, 
 			title,
 			url,

@@ -90,10 +90,7 @@ public class GameOverScreen : BaseScreen
             _currentTime = Mathf.Min(_currentTime, maxTime);
 
             float tempCurve = transitionCurve.Evaluate(_currentTime);
-            Vector3 tempPos = Vector3.zero;
-            tempPos = Vector3.Lerp(_offsetPosition, _startPosition, tempCurve);
-
-            transform.position = tempPos;
+            transform.position = Vector3.Lerp(_offsetPosition, _startPosition, tempCurve);
 
             if (_currentTime >= maxTime)
             {

@@ -34,8 +34,7 @@ public class InAppPurchaseAndroid : InAppPurchaseProvider
                 int count = 0;
                 foreach (System.Collections.Generic.KeyValuePair<StoreItem, IAP_Product> entry in InAppPurchaseManager.instance.IAP_KEYS)
                 {
-                    IAP_Product IAP = entry.Value;
-                    _sku += IAP.id;
+                    _sku += entry.Value.id;
                     count++;
                     if (count < InAppPurchaseManager.instance.IAP_KEYS.Count)
                     {

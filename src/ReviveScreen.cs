@@ -117,9 +117,7 @@ public class ReviveScreen : BaseScreen
 
             float t = transitionCurve.Evaluate(_currentTime);
 
-            Vector3 newPosition = Vector3.zero;
-            newPosition = Vector3.Lerp(_offsetPosition, _startPosition, t);
-            transform.position = newPosition;
+            transform.position = Vector3.Lerp(_offsetPosition, _startPosition, t);
 
             if(_currentTime>=tMax)
             {

@@ -54,8 +54,7 @@ public class StorageIOS : IStorage{
 	public string GetKeyAtIndex(int index){
 		IntPtr _str = StorageIOS.SharedStorage_GetKeyAtIndex(index);
 		if (_str != IntPtr.Zero) {
-			string value = Marshal.PtrToStringAnsi(_str);
-			return value;
+			return Marshal.PtrToStringAnsi(_str);
 		}
 		else {
 			return null;
