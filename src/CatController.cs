@@ -76,7 +76,7 @@ public class CatController : MonoBehaviour {
         {
             // Relies on enum order: Climbing and both jump states come before Dead; Dead, Reviving
             // and RevivingFlash count as not alive.
-            return (int)_catState < (int)CatState.Dead;
+            return _catState < CatState.Dead;
         }
     }
 

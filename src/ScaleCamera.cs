@@ -18,7 +18,7 @@ public class ScaleCamera : MonoBehaviour
         int TrueTargetWidth = Mathf.RoundToInt((float) targetWidth / Screen.width * Screen.width);     
         // Half the target width in units, e.g. 640 / 100 * 0.5 = 3.2, times height / width gives the
         // vertical half height that shows exactly the target width (4.8 on a 640 x 960 screen).
-        GetComponent<Camera>().orthographicSize = ((float)TrueTargetWidth/(float)(pixelsToUnits))*0.5f*Screen.height/Screen.width;
+        GetComponent<Camera>().orthographicSize = ((float)TrueTargetWidth/pixelsToUnits)*0.5f*Screen.height/Screen.width;
 	}
 
 }
