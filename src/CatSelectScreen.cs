@@ -143,8 +143,8 @@ public class CatSelectScreen : BaseScreen
 	public void RightButtonPressed()
 	{
 		_currentCat++;
-		// The cat index wraps at 13, so Cat13 must be index 12 and the last type.
-		if((int)_currentCat >= 13)
+		// Moving right from Cat13 wraps to the first cat.
+		if(_currentCat >= CatType.LastCat)
 		{
 			_currentCat = CatType.Cat1;
 		}
@@ -346,7 +346,7 @@ public class CatSelectScreen : BaseScreen
 		
 			string caption = LanguageManager.GetText("FACEBOOK_POST_TITLE");
 		
-			FacebookManager.instance.PublishFeed(caption, string.Empty, "https://play.google.com/store/apps/details?id=com.prilatra.hypercat", string.Empty);
+			FacebookManager.instance.PublishFeed(caption, string.Empty, Constants.GAME_APPSTORE_URL, string.Empty);
 		}
 	}
 

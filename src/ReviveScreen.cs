@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// </summary>
 public class ReviveScreen : BaseScreen 
 {
-    private const uint ReviveCost = 10;
+    private const uint ReviveCost = GameConfig.REVIVE_AMOUNT;
 
     private float _currentTime;
     private bool _isAnimating;
