@@ -20,12 +20,12 @@ public class BirdSpawner : MonoBehaviour {
         {
             Vector3 position = transform.position;
             position.z = 0;
-            GameObject t = Instantiate(birdPrefab, position, Quaternion.identity) as GameObject;
+            GameObject bird = Instantiate(birdPrefab, position, Quaternion.identity) as GameObject;
             // Birds are parented under parentGameObject so they move with that object rather than
             // with the spawner.
-            t.transform.parent = parentGameObject.transform;
-            t.SetActive(false);
-            _objectPool.Add(t);
+            bird.transform.parent = parentGameObject.transform;
+            bird.SetActive(false);
+            _objectPool.Add(bird);
         }
 	}
 

@@ -88,9 +88,9 @@ public class CatAppearance : MonoBehaviour {
         }
     }
 
-    public void SetGlasses(GlassesType _new)
+    public void SetGlasses(GlassesType _newGlasses)
     {
-        _currentGlasses = _new;
+        _currentGlasses = _newGlasses;
         switch (_currentGlasses)
         {
             case GlassesType.Glasses_None:

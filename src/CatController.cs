@@ -150,18 +150,18 @@ public class CatController : MonoBehaviour {
 					// of the curve: a last key at 0.5 with 0.25 seconds passed gives 0.5.
 					float x = _jumpTime / jumpCurve[jumpCurve.length - 1].time;
                     x = Mathf.Min(x, 1f);
-                    Vector2 horVel = Vector2.zero;
+                    Vector2 jumpPosition = Vector2.zero;
                     if (_catState == CatState.JumpingToTheLeft)
                     {
                         // Lerp runs between the two jump points from the side being left, so only
                         // the x value is used.
-                        horVel = Vector2.Lerp(rightJumpPoint.transform.position, leftJumpPoint.transform.position, x);
+                        jumpPosition = Vector2.Lerp(rightJumpPoint.transform.position, leftJumpPoint.transform.position, x);
                     }
                     else {
-                        horVel = Vector2.Lerp(leftJumpPoint.transform.position, rightJumpPoint.transform.position, x);
+                        jumpPosition = Vector2.Lerp(leftJumpPoint.transform.position, rightJumpPoint.transform.position, x);
                     }
                     _jump = x;
-                    newPosition.x = horVel.x;
+                    newPosition.x = jumpPosition.x;
                     newPosition.y += t;
                     // Landing sets the side, returns to Climbing and flips the sprite, so a new
                     // jump can only start after this.

@@ -520,9 +520,9 @@ public class FacebookManager {
 			}
 		}
 		
-		string queryURL = "SELECT page_id FROM page_fan WHERE uid=me() AND page_id=" + _pageId;
+		string fqlQuery = "SELECT page_id FROM page_fan WHERE uid=me() AND page_id=" + _pageId;
 		// The whole FQL text is URL-escaped so spaces and "=" survive in the query string.
-		string fqlURL = "/fql?q=" + WWW.EscapeURL(queryURL);
+		string fqlURL = "/fql?q=" + WWW.EscapeURL(fqlQuery);
 		FB.API(fqlURL, Facebook.HttpMethod.GET, LikeCallback);
 	}
 	
@@ -546,11 +546,11 @@ public class FacebookManager {
 				for (int i=0; i<listDataResult.Count; i++)
 				{
 					var entry = (Dictionary<string, object>) listDataResult[i];
-					string ids = (string)entry["page_id"];
+					string pageId = (string)entry["page_id"];
 					
-					Log ("ids "+ ids);
+					Log ("ids "+ pageId);
 					
-					if(_pageId.Equals(ids))
+					if(_pageId.Equals(pageId))
 					{
 						Log ("Found like");
 						

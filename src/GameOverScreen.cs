@@ -98,14 +98,14 @@ public class GameOverScreen : BaseScreen
                 GameScene.instance.SetMenuState(MenuState.GameOver);
                 if (!UserProfileManager.instance.HasPurchasedIAP())
                 {
-                    DateTime date2 = System.DateTime.Now;
-                    System.TimeSpan difference = date2 - _lastDateTime;
+                    DateTime now = System.DateTime.Now;
+                    System.TimeSpan difference = now - _lastDateTime;
                 
                     DebugLog.Log("diff " + difference.TotalSeconds);
                     if (difference.TotalSeconds >= adDisplayTime && AdManager.instance.CanShowAd(AdType.Ad_Interstitial))
                     {
                         GameScene.instance.touchHandler.DisableAllTouches();
-                        _lastDateTime = date2;
+                        _lastDateTime = now;
                         AdManager.instance.ShowAd(AdType.Ad_Interstitial);
                     }
                 }

@@ -26,8 +26,8 @@ public class OffsetScroller : MonoBehaviour
             float distance = catController.runDistance;
             // Keeps only the fractional part, e.g. distance 12.3 gives offset 0.3, so the texture
             // wraps every unit.
-            float sineValue = Mathf.Repeat(distance, 1);
-            Vector2 offset = new Vector2(savedOffset.x, sineValue);
+            float offsetY = Mathf.Repeat(distance, 1);
+            Vector2 offset = new Vector2(savedOffset.x, offsetY);
             renderer.sharedMaterial.mainTextureOffset = offset;
         }
     }

@@ -50,7 +50,7 @@ public class RateAppAndroid : RateAppPlatform
         _plugin.CallStatic("showQuestion", _title, _message, _cancel, _yes, "Services", "PromptCallBack");    
     }
 
-    public override void EmailComposer(string from, string subject)
+    public override void EmailComposer(string to, string subject)
     {
         if (Application.platform != RuntimePlatform.Android) 
         {
@@ -58,6 +58,6 @@ public class RateAppAndroid : RateAppPlatform
         }
 
         // Subject is not URL-encoded, so a space in it goes into the mailto link as is.
-        Application.OpenURL("mailto:" + from + "?subject=" + subject);  
+        Application.OpenURL("mailto:" + to + "?subject=" + subject);  
     }
 }

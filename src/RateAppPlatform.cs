@@ -9,5 +9,5 @@ public abstract class RateAppPlatform
     public abstract void ShowPrompt(string _title, string _message, string _cancel, string _yes, string _later);
     public abstract void ShowQuestion(string _title, string _message, string _cancel, string _yes);
     public abstract void RateAppNow();
-    public abstract void EmailComposer(string from, string subject);
+    public abstract void EmailComposer(string to, string subject);
 }
