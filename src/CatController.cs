@@ -227,7 +227,7 @@ public class CatController : MonoBehaviour {
         _anim.Play("Climb", -1, 0f);
         transform.rotation = Quaternion.identity;
         // Turns branch collisions back on after a death turned them off.
-        Physics2D.IgnoreLayerCollision(GameScene.instance.gameController.catLayerMask, GameScene.instance.gameController.branchLayerMask, false);
+        Physics2D.IgnoreLayerCollision(GameScene.instance.gameController.catLayer, GameScene.instance.gameController.branchLayer, false);
         FlipCat();
         UpdateAnimatorValues();
 	}
@@ -302,7 +302,7 @@ public class CatController : MonoBehaviour {
         GameObject _otherObj = other.gameObject;
         // The layer fields are compared with GameObject.layer, so they must hold layer numbers
         // rather than bit masks.
-        if (_otherObj.layer == GameController.instance.branchLayerMask && _catState != CatState.Dead)
+        if (_otherObj.layer == GameController.instance.branchLayer && _catState != CatState.Dead)
         {
             _savedCurrSpeed = currSpeed;
             // Speed and distance are saved so a revive can return the cat to the height and speed
@@ -316,7 +316,7 @@ public class CatController : MonoBehaviour {
             rigidbody2D.isKinematic = false;
             // Branch collisions are turned off so the falling body passes through branches instead
             // of landing on them.
-            Physics2D.IgnoreLayerCollision(GameScene.instance.gameController.catLayerMask, GameScene.instance.gameController.branchLayerMask);
+            Physics2D.IgnoreLayerCollision(GameScene.instance.gameController.catLayer, GameScene.instance.gameController.branchLayer);
             if (catState == CatState.JumpingToTheRight)
             {
                 // Random.Range with the larger value first still returns between 3 and 3.2.
@@ -340,7 +340,7 @@ public class CatController : MonoBehaviour {
             _catState = CatState.Dead;
             GameScene.instance.fadeOverlay.DoFlash();
         }
-        else if (_otherObj.layer == GameController.instance.birdLayerMask && IsAlive)
+        else if (_otherObj.layer == GameController.instance.birdLayer && IsAlive)
         {
             other.gameObject.GetComponent<BirdController>().PlayDead();
         }

@@ -45,23 +45,23 @@ public class Destroyer : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The "LayerMask" fields are compared with gameObject.layer, so they must hold layer indices
-	/// rather than bit masks.
+	/// The game controller's layer fields are compared with gameObject.layer, so they hold layer
+	/// indices rather than bit masks.
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D other) { 
 		DebugLog.Log ("OnTriggerEnter2D " + other.name);
 		
-		if(other.gameObject.layer == GameController.instance.branchLayerMask)
+		if(other.gameObject.layer == GameController.instance.branchLayer)
 		{
 			other.gameObject.SetActive(false);	
 		}
-		else if(other.gameObject.layer == GameController.instance.birdLayerMask)
+		else if(other.gameObject.layer == GameController.instance.birdLayer)
 		{
 			// Deactivates the bird's parent so the whole bird object goes, not just the collider
 			// child.
 			other.gameObject.GetComponent<BirdController>().parentTransform.gameObject.SetActive(false);
 		}
-		else if(other.gameObject.layer == GameController.instance.cloudLayerMask)
+		else if(other.gameObject.layer == GameController.instance.cloudLayer)
 		{
 			/** Bring that cloud's y position down back to the top of the camera */
 			Vector3 temp = other.gameObject.transform.position;
@@ -70,7 +70,7 @@ public class Destroyer : MonoBehaviour {
 			temp.y = cloudSpawnPoint.position.y;
 			other.gameObject.transform.position = temp;
 		}
-		else if(other.gameObject.layer == GameController.instance.catLayerMask)
+		else if(other.gameObject.layer == GameController.instance.catLayer)
 		{
 			GameScene.instance.gameController.catController.StopCat();
 		}

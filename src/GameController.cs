@@ -47,10 +47,10 @@ public class GameController : GameTouchable {
 	
 	static GameController _instance;
 	
-	int _cloudLayerMask;
-	int _birdLayerMask;
-    int _branchLayerMask;
-    int _catLayerMask;
+	int _cloudLayer;
+	int _birdLayer;
+    int _branchLayer;
+    int _catLayer;
 
 	
 	public float gameTime
@@ -63,24 +63,24 @@ public class GameController : GameTouchable {
 		get{return _instance;}
 	}
 
-    public int cloudLayerMask
+    public int cloudLayer
     {
-        get{ return _cloudLayerMask;}
+        get{ return _cloudLayer;}
     }
 
-    public int birdLayerMask
+    public int birdLayer
     {
-        get{ return _birdLayerMask;}
+        get{ return _birdLayer;}
     }
 
-    public int branchLayerMask
+    public int branchLayer
     {
-        get{ return _branchLayerMask;}
+        get{ return _branchLayer;}
     }
 
-    public int catLayerMask
+    public int catLayer
     {
-        get{ return _catLayerMask;}
+        get{ return _catLayer;}
     }
 	
 	void Awake()
@@ -93,10 +93,10 @@ public class GameController : GameTouchable {
 	{
         // These hold layer indices from NameToLayer, not bit masks; a layer name that does not
         // exist gives -1.
-        _cloudLayerMask = LayerMask.NameToLayer("Cloud");
-		_birdLayerMask = LayerMask.NameToLayer("Bird");
-        _branchLayerMask = LayerMask.NameToLayer("Branch");
-        _catLayerMask = LayerMask.NameToLayer("Cat");
+        _cloudLayer = LayerMask.NameToLayer("Cloud");
+		_birdLayer = LayerMask.NameToLayer("Bird");
+        _branchLayer = LayerMask.NameToLayer("Branch");
+        _catLayer = LayerMask.NameToLayer("Cat");
 	}
 	
 	public void ResetGame()
